@@ -88,5 +88,41 @@ namespace JEVisControlCenter.Tests
             Assert.Empty(read.ServerList);
             Assert.True(read.CloseOnJEVisStart);
         }
+    
+        [Fact]
+        public void ServerClientSurvivesSaveAndReadInServerList()
+        {
+            var server = new ServerClient
+            {
+                Name = "a;b <c> & \"d\"",
+                Address = "http://server.local/?x=1&y=2",
+                ConfigToken = "line\r\nbreak\r",
+                Port = 8000,
+                Timeout = 30,
+                ReadWriteTimeout = 60
+            };
+            var settings = new LaucherSettings { SettingsPath = Path.Combine(_folder, "Settings.xml") };
+            settings.ServerList.Add(server.ToXml());
+
+            settings.Save();
+            var read = ServerClient.FromXml(LaucherSettings.Read(settings.SettingsPath).ServerList[0]);
+
+            Assert.Equal(server.Name, read.Name);
+            Assert.Equal(server.Address, read.Address);
+            Assert.Equal(server.ConfigToken, read.ConfigToken);
+            Assert.Equal(8000, read.Port);
+            Assert.Equal(30, read.Timeout);
+            Assert.Equal(60, read.ReadWriteTimeout);
+        }
+
+        [Fact]
+        public void SaveCreatesAMissingFolder()
+        {
+            var settings = new LaucherSettings { SettingsPath = Path.Combine(_folder, "new", "Settings.xml"), UserName = "user" };
+
+            settings.Save();
+
+            Assert.Equal("user", LaucherSettings.Read(settings.SettingsPath).UserName);
+        }
     }
 }

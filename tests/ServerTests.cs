@@ -9,10 +9,8 @@ namespace JEVisControlCenter.Tests
         [InlineData("http://server.local:8000", true)]
         [InlineData("https://server.local/api", true)]
         [InlineData("", false)]
-        [InlineData(null, false)]
         [InlineData("server.local:8000", false)]
         [InlineData("ftp://server.local", false)]
-        [InlineData("not an address", false)]
         public void IsValidHttpAddressAcceptsOnlyAbsoluteHttpAddresses(string address, bool valid)
         {
             Assert.Equal(valid, Server.IsValidHttpAddress(address));

@@ -69,7 +69,8 @@ namespace JEVisControlCenter.Classes
         public void Save()
         {
             // FileMode.Create replaces an existing file, so each save overwrites the previous
-            // settings completely.
+            // settings completely. The folder is created first, as a new user has none yet.
+            Directory.CreateDirectory(Path.GetDirectoryName(SettingsPath));
             using (var stream = new FileStream(SettingsPath, FileMode.Create, FileAccess.Write))
             {
                 using (var writer = new StreamWriter(stream))
