@@ -148,13 +148,12 @@ namespace JEVisControlCenter
 
         private void buttonClearLog_Click(object sender, RoutedEventArgs e)
         {
-            var result = System.Windows.MessageBox.Show(
+            var result = System.Windows.MessageBox.Show(this,
                 _rm.GetString("strClearLogQuestion") ?? "Do you really want to clear the log file?",
                 _rm.GetString("strClearLog") ?? "Clear Log",
                 System.Windows.MessageBoxButton.YesNo,
                 System.Windows.MessageBoxImage.Warning,
-                System.Windows.MessageBoxResult.No,
-                System.Windows.MessageBoxOptions.DefaultDesktopOnly);
+                System.Windows.MessageBoxResult.No);
 
             // Only an explicit Yes clears the file. Closing the box or pressing No, which is the
             // default button, does nothing.

@@ -92,12 +92,11 @@ namespace JEVisControlCenter
             else
             {
                 Log.Warning("Invalid server address entered: {Address}.", textBoxAddress.Text);
-                System.Windows.MessageBox.Show(_rm.GetString("strInvalidServerAddress") + " " + textBoxAddress.Text,
+                System.Windows.MessageBox.Show(this, _rm.GetString("strInvalidServerAddress") + " " + textBoxAddress.Text,
                     _rm.GetString("strWarning"),
                     MessageBoxButton.OK,
                     MessageBoxImage.Warning,
-                    MessageBoxResult.OK,
-                    MessageBoxOptions.DefaultDesktopOnly);
+                    MessageBoxResult.OK);
             }
         }
     }

@@ -72,12 +72,11 @@ namespace JEVisControlCenter
             else                
             {
                 Log.Warning("Invalid proxy address entered: {Address}; proxy reset to disabled.", textBoxAddress.Text);
-                System.Windows.MessageBox.Show(_rm.GetString("strInvalidProxyAddress"),
+                System.Windows.MessageBox.Show(this, _rm.GetString("strInvalidProxyAddress"),
                     _rm.GetString("strWarning"),
                     MessageBoxButton.OK,
                     MessageBoxImage.Warning,
-                    MessageBoxResult.OK,
-                    MessageBoxOptions.DefaultDesktopOnly);
+                    MessageBoxResult.OK);
 
                 // An invalid manual address never stays in the settings. The proxy is disabled and
                 // cleared to an empty address and port 0.

@@ -31,7 +31,6 @@ namespace JEVisControlCenter.Tests
                 SelectedLanguage = "Thai",
                 LogLevel = 3,
                 UserName = "user",
-                UserPassword = "secret",
                 SelectedServer = 1,
                 CloseOnJEVisStart = false,
                 CreateNewWindow = true,
@@ -52,7 +51,6 @@ namespace JEVisControlCenter.Tests
             Assert.Equal("Thai", read.SelectedLanguage);
             Assert.Equal(3, read.LogLevel);
             Assert.Equal("user", read.UserName);
-            Assert.Equal("secret", read.UserPassword);
             Assert.Equal(1, read.SelectedServer);
             Assert.Equal(new[] { "first", "second" }, read.ServerList.Cast<string>());
             Assert.False(read.CloseOnJEVisStart);
@@ -78,17 +76,29 @@ namespace JEVisControlCenter.Tests
         public void ReadKeepsTheDefaultsOfMissingElements()
         {
             var path = Path.Combine(_folder, "Partial.xml");
-            File.WriteAllText(path, "<LaucherSettings><UserName>user</UserName></LaucherSettings>");
+            File.WriteAllText(path, "<LaucherSettings><UserName>user</UserName><UserPassword>old</UserPassword></LaucherSettings>");
 
             var read = LaucherSettings.Read(path);
 
             Assert.Equal("user", read.UserName);
+            Assert.Equal("old", read.UserPassword);
             Assert.Equal(new LaucherSettings().SettingsPath, read.SettingsPath);
             Assert.NotNull(read.Proxy);
             Assert.Empty(read.ServerList);
             Assert.True(read.CloseOnJEVisStart);
         }
     
+        [WindowsFact]
+        public void SaveWritesThePasswordEncryptedAndReadGivesItBack()
+        {
+            var settings = new LaucherSettings { SettingsPath = Path.Combine(_folder, "Settings.xml"), UserPassword = "secret" };
+
+            settings.Save();
+
+            Assert.DoesNotContain("secret", File.ReadAllText(settings.SettingsPath));
+            Assert.Equal("secret", LaucherSettings.Read(settings.SettingsPath).UserPassword);
+        }
+
         [Fact]
         public void ServerClientSurvivesSaveAndReadInServerList()
         {
@@ -123,6 +133,17 @@ namespace JEVisControlCenter.Tests
             settings.Save();
 
             Assert.Equal("user", LaucherSettings.Read(settings.SettingsPath).UserName);
+        }
+    }
+
+    /// <summary>
+    /// A fact that runs only on Windows, where DPAPI is.
+    /// </summary>
+    public sealed class WindowsFactAttribute : FactAttribute
+    {
+        public WindowsFactAttribute()
+        {
+            if (!OperatingSystem.IsWindows()) Skip = "DPAPI exists only on Windows.";
         }
     }
 }

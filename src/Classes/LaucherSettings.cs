@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Serialization;
 
 namespace JEVisControlCenter.Classes
 {
     /// <summary>
-    /// XmlSerializer writes every public read/write property, so a new property added here is saved
-    /// and read without further changes.
+    /// XmlSerializer writes every public read/write property that has no ShouldSerialize method
+    /// saying otherwise, so a new property added here is saved and read without further changes.
     /// </summary>
     public class LaucherSettings
     {
@@ -19,7 +21,23 @@ namespace JEVisControlCenter.Classes
         public bool ExpertSettings { get; set; }
         public string SelectedLanguage { get; set; }
         public int LogLevel { get; set; }
+        /// <summary>
+        /// Never written in plain text: Save writes UserPasswordProtected instead. A UserPassword
+        /// element in an older file is still read.
+        /// </summary>
         public string UserPassword { get; set; }
+        public bool ShouldSerializeUserPassword() => false;
+
+        /// <summary>
+        /// UserPassword encrypted with DPAPI for the current Windows user, as Base64. An empty
+        /// password is not written.
+        /// </summary>
+        public string UserPasswordProtected
+        {
+            get => Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(UserPassword), null, DataProtectionScope.CurrentUser));
+            set => UserPassword = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+        }
+        public bool ShouldSerializeUserPasswordProtected() => !String.IsNullOrEmpty(UserPassword);
 
         public string UserName { get; set; }
 
