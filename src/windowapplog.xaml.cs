@@ -91,7 +91,7 @@ namespace JEVisControlCenter
             // red. A line with no known token gets the system text color.
             if (line.Contains("[ERR]")) return System.Windows.Media.Brushes.Red;
             if (line.Contains("[WRN]")) return new SolidColorBrush(System.Windows.Media.Colors.DarkOrange);
-            if (line.Contains("[DBG]")) return new SolidColorBrush(System.Windows.Media.Color.FromRgb(128, 128, 128));
+            if (line.Contains("[DBG]")) return new SolidColorBrush(System.Windows.Media.Colors.Gray);
             return new SolidColorBrush(System.Windows.SystemColors.ControlTextColor);
         }
 
